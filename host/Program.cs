@@ -1,0 +1,108 @@
+// The start: builds the game's scene, starts the engine stand-in and runs typed commands, one a line.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static void Main() => Run(Console.In);
+
+		public static void Run(TextReader input)
+		{
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			Engine.Load(Scene.Build());
+			string line;
+			while (!Engine.quit && (line = input.ReadLine()) != null)
+			{
+				if (line.Trim() == "") continue;
+				Console.WriteLine("> " + line.Trim());
+				Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+			}
+			Application.Quit();
+		}
+
+		// Every command runs at least one frame.
+		static void Command(string[] words)
+		{
+			string arguments = string.Join(" ", words.Skip(1));
+			switch (words[0])
+			{
+				case "tap":
+					if (!Press(arguments)) break;
+					Engine.Frame();
+					Engine.Release();
+					break;
+				case "press":
+					Press(arguments);
+					break;
+				case "move":
+					if (Point(words) is Vector3 to) Engine.Move(to);
+					break;
+				case "release":
+					Engine.Release();
+					break;
+				case "back":
+					Engine.Back();
+					break;
+				case "wait":
+					int frames = float.TryParse(arguments, out float seconds) ? (int)Math.Round(seconds / Engine.FrameTime) : 1;
+					for (int i = 1; i < frames && !Engine.quit; i++) Engine.Frame();
+					break;
+				case "answer":
+					if (!DialogManager.Instance.Answer(arguments == "yes")) Console.WriteLine("error: no dialog is open");
+					break;
+				case "show":
+					Show();
+					break;
+				case "quit":
+					Application.Quit();
+					return;
+				default:
+					Console.WriteLine("error: unknown command '" + words[0] + "'");
+					break;
+			}
+			if (!Engine.quit) Engine.Frame();
+		}
+
+		// Presses at the centre of the active object NAME, or at X Y in world units.
+		static bool Press(string target)
+		{
+			Vector3? point = Point(("press " + target).Split(' '));
+			if (point == null)
+			{
+				GameObject g = GameObject.Find(target);
+				if (!g)
+				{
+					Console.WriteLine("error: no active object '" + target + "'");
+					return false;
+				}
+				point = Camera.main.WorldToScreenPoint(g.transform.position);
+			}
+			Engine.Press(point.Value);
+			return true;
+		}
+
+		static Vector3? Point(string[] words)
+		{
+			if (words.Length == 3 && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float y))
+				return Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
+			if (words[0] == "move") Console.WriteLine("error: move takes X Y");
+			return null;
+		}
+
+		// The screen as text, front to back: each active object with an enabled sprite renderer and a sprite.
+		static void Show()
+		{
+			foreach (SpriteRenderer r in Engine.SceneObjects().Select(g => g.GetComponent<SpriteRenderer>())
+				.Where(r => r && r.enabled && r.sprite).OrderBy(r => r.transform.position.z))
+			{
+				Vector3 p = r.transform.position;
+				Console.WriteLine($"  {r.name} [{r.sprite.name}] ({p.x:0.00}, {p.y:0.00}, {p.z:0.00})");
+			}
+		}
+	}
+}
