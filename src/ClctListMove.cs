@@ -34,6 +34,8 @@ public class ClctListMove : MonoBehaviour {
 		// One row is 0.8 units tall. For example, with 5 images the list may scroll up to y 4.7.
 		yMax = 1.5f + 0.8f * (ClctDB.img.Length - 1);
 		yMin = 0.9f;
+		// ClctMng.Awake hid the current character's row.
+		no = DataMng.ChrNo;
 	}
 
 	void Update () {

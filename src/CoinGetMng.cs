@@ -47,6 +47,7 @@ public class CoinGetMng : MonoBehaviour
 			if(!DataMng.firstCoin){
 				dig = 3;
 				PlayerPrefs.SetInt("setFirstFlag",1);
+				DataMng.firstCoin = true;
 			}
 			else{
 				dig = UnityEngine.Random.Range(0,4);

@@ -66,9 +66,9 @@ public class GachaMenu : MonoBehaviour
 		if(CmnMng.clickFlag && this.name.IndexOf("BackBtn") != 0 && this.name != "KeyBoard"){
 			MouseUpCtr();
 			// When the release lands on a different button, that one is reset too; it is assumed
-			// to carry a StartMenu component.
+			// to carry a GachaMenu component.
 			if(CmnMng.collider2d != null && this.name != CmnMng.collider2d.name && CmnMng.collider2d.name.IndexOf("BackBtn") != 0 && CmnMng.collider2d.name != ParentScene.name && CmnMng.collider2d.name != "KeyBoard"){
-				CmnMng.collider2d.gameObject.GetComponent<StartMenu>().MouseUpCtr();
+				CmnMng.collider2d.gameObject.GetComponent<GachaMenu>().MouseUpCtr();
 			}
 		}
 		CmnMng.clickFlag = false;

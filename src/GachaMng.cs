@@ -246,7 +246,7 @@ public class GachaMng : MonoBehaviour
 		}
 		// The last typed text is hidden to reset the lottery; index 6 and 7 assume six-plus and
 		// eight-plus entries in TextsJP and TextsEN.
-		if(DataMng.Area == "JP"){
+		if(Application.systemLanguage.ToString() == "Japanese"){
 			TextsJP[6].SetActive(false);
 		}
 		else{

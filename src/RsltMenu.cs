@@ -140,9 +140,9 @@ public class RsltMenu : MonoBehaviour {
 			MouseUpCtr();
 
 			// Resets the pressed look on whatever button lies under the release point. That object
-			// must carry a StartMenu component.
+			// carries a RsltMenu component.
 			if(CmnMng.collider2d != null && name != CmnMng.collider2d.name && CmnMng.collider2d.name != "StatsObj"){
-				CmnMng.collider2d.gameObject.GetComponent<StartMenu>().MouseUpCtr();
+				CmnMng.collider2d.gameObject.GetComponent<RsltMenu>().MouseUpCtr();
 			}
 		}
 		// Cleared on every release, even when no press began here.

@@ -45,14 +45,16 @@ public class RsltMng : MonoBehaviour {
 		// 画面左下の桁数分今回スコアの位置をずらして表示
 		Vector3 point = ScrObj.transform.position;
 		// Moves the score group 0.2 left for each digit beyond the first; for example, 345 shifts
-		// it 0.4. The point is computed but never written back.
+		// it 0.4.
 		point.x -= 0.2f * (Score.ToString().Length - 1);
+		ScrObj.transform.position = point;
 		// The score is drawn with 4 digit sprites.
 		Functions.DispNumber(Score, 4, ScrDigs, null, CmnNums);
 
 		// 画面左下の桁数分今回スコアの位置をずらして表示
 		point = BestObj.transform.position;
 		point.x -= 0.2f * (PlayerPrefs.GetInt("recBestScr").ToString().Length - 1);
+		BestObj.transform.position = point;
 		Functions.DispNumber(PlayerPrefs.GetInt("recBestScr"), 4, BestDigs, null, CmnNums);
 
 		Functions.DispNumber(PlayerPrefs.GetInt("recCoinCnt"), 4, CoinDigs, null, CmnNums);

@@ -106,7 +106,7 @@ public class SettingMenu : MonoBehaviour {
 				 || CmnMng.collider2d.name == "SettingBtn1" && PlayerPrefs.GetInt ("setSoundFlag") == 0
 				 || CmnMng.collider2d.name == "SettingBtn2" && PlayerPrefs.GetInt ("setVideoFlag") == 0) {
 				} else {
-					CmnMng.collider2d.gameObject.GetComponent<StartMenu>().MouseUpCtr();
+					CmnMng.collider2d.gameObject.GetComponent<SettingMenu>().MouseUpCtr();
 				}
 			}
 		}
