@@ -68,13 +68,13 @@ namespace Host
 			if (!Engine.quit) Engine.Frame();
 		}
 
-		// Presses at the centre of the active object NAME, or at X Y in world units.
+		// Presses at the centre of the active object NAME (the frontmost of that name), or at X Y in world units.
 		static bool Press(string target)
 		{
 			Vector3? point = Point(("press " + target).Split(' '));
 			if (point == null)
 			{
-				GameObject g = GameObject.Find(target);
+				GameObject g = Engine.SceneObjects().Where(o => o.name == target).OrderBy(o => o.transform.position.z).FirstOrDefault();
 				if (!g)
 				{
 					Console.WriteLine("error: no active object '" + target + "'");
@@ -94,12 +94,17 @@ namespace Host
 			return null;
 		}
 
-		// The screen as text, front to back: each active object with an enabled sprite renderer and a sprite.
+		// The screen as text, front to back: each active object with an enabled sprite renderer and a sprite
+		// that can be seen (on the screen, not scaled to nothing, not faded out).
 		static void Show()
 		{
+			Camera camera = Camera.main;
+			Vector3 min = camera.ViewportToWorldPoint(Vector3.zero), max = camera.ViewportToWorldPoint(new Vector3(1, 1));
 			foreach (SpriteRenderer r in Engine.SceneObjects().Select(g => g.GetComponent<SpriteRenderer>())
-				.Where(r => r && r.enabled && r.sprite).OrderBy(r => r.transform.position.z))
+				.Where(r => r && r.enabled && r.sprite && r.color.a > 0).OrderBy(r => r.transform.position.z))
 			{
+				Bounds b = r.bounds;
+				if (b.size.x <= 0 || b.size.y <= 0 || b.max.x < min.x || b.min.x > max.x || b.max.y < min.y || b.min.y > max.y) continue;
 				Vector3 p = r.transform.position;
 				Console.WriteLine($"  {r.name} [{r.sprite.name}] ({p.x:0.00}, {p.y:0.00}, {p.z:0.00})");
 			}

@@ -96,10 +96,11 @@ namespace UnityEngine
 					}
 					Call(mb, "Update");
 				}
-			RunCoroutines(false);
+			// Tweens advance as part of the Update phase, as iTween does, before coroutines resume.
 			foreach (GameObject g in SceneObjects())
 				foreach (iTween tween in g.GetComponents<iTween>())
 					if (!tween.destroyed && g.activeInHierarchy) tween.Advance();
+			RunCoroutines(false);
 			Physics();
 			RunCoroutines(true);
 			ProcessDestroys();
