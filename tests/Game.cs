@@ -15,7 +15,7 @@ namespace Tests
 		public static readonly string Server = "file://" + Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server"));
 		public static string Now => DateTime.Now.ToString(CultureInfo.InvariantCulture);
 		public readonly string Data = Directory.CreateTempSubdirectory("game").FullName;
-		public string Language = "en_US.UTF-8", ServerBase = Server;
+		public string Language = "en_US.UTF-8", ServerBase = Server, Seed = "7";
 		Process process;
 
 		public static Game Fresh() => new Game();
@@ -63,7 +63,7 @@ namespace Tests
 			};
 			start.Environment["GAME_DATA"] = Data;
 			start.Environment["LANG"] = Language;
-			start.Environment["GAME_SEED"] = "7";
+			start.Environment["GAME_SEED"] = Seed;
 			if (ServerBase == null) start.Environment.Remove("GAME_SERVER");
 			else start.Environment["GAME_SERVER"] = ServerBase;
 			process = Process.Start(start);
@@ -79,12 +79,12 @@ namespace Tests
 			return string.Join("\n", output);
 		}
 
-		// Repeats a command until the output shows the text; all that was printed, or an exception past the limit.
-		public string Until(string text, string command, int times)
+		// Repeats the commands until the output shows the text; all that was printed, or an exception past the limit.
+		public string Until(string text, int times, params string[] commands)
 		{
 			string output = "";
-			for (int i = 0; i < times && !output.Contains(text); i++) output += Do(command) + "\n";
-			return output.Contains(text) ? output : throw new Exception("no '" + text + "' after " + times + " x " + command + ":\n" + output);
+			for (int i = 0; i < times && !output.Contains(text); i++) output += Do(commands) + "\n";
+			return output.Contains(text) ? output : throw new Exception("no '" + text + "' after " + times + " times:\n" + output);
 		}
 
 		public string Stop()

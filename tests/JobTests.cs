@@ -43,7 +43,7 @@ namespace Tests
 			var waited = Game.Seen(game.Do("wait 1", "show"), "Chara").Value;
 			Assert.InRange(waited.y, -0.3f, 0.3f);
 			game.Do("press MovePoint1");
-			Assert.InRange(Game.Seen(game.Until("Text [good]", "show", 120), "Chara").Value.y, 1.7f, 2.3f);
+			Assert.InRange(Game.Seen(game.Until("Text [good]", 120, "show"), "Chara").Value.y, 1.7f, 2.3f);
 			Assert.Null(Game.Seen(game.Do("release", "wait 4", "show"), "TutorialScene(Clone)"));
 			game.Stop();
 			Assert.Equal(1, game.Pref("setTutorialFlag"));
@@ -100,7 +100,7 @@ namespace Tests
 			var game = Game.Played(("recBestScr", 1), ("recCoinCnt", 10));
 			game.Start();
 			game.Do("wait 6", "tap StartBtn", "wait 2", "press 0 -1", "move 40 0", "wait 20", "move 0 0");
-			string result = game.Until("[sound] Enemy", "wait 1", 60) + game.Do("wait 2", "show");
+			string result = game.Until("[sound] Enemy", 60, "wait 1") + game.Do("wait 2", "show");
 			game.Stop();
 
 			int best = game.Pref("recBestScr");

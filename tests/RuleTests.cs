@@ -1,4 +1,5 @@
 // The rules that the jobs rest on, related cases grouped.
+using System;
 using System.Linq;
 using Xunit;
 
@@ -76,6 +77,39 @@ namespace Tests
 			bool japan = System.TimeZoneInfo.Local.BaseUtcOffset.TotalHours == 9;
 			Assert.Equal(japan ? -3.88f : -4.68f, Game.Seen(output, "Button")?.y);
 			Assert.Equal(japan, output.Contains("[adg] banner shown"));
+		}
+
+		[Fact]
+		public void Items_CoinAddsOne_SpeedItemIsOneAndAHalf_MiniItemEnds()
+		{
+			// A seeded game: the character waits beyond the enemies' reach until the three items lie on the
+			// stage, fetches each, and runs off again.
+			var game = Game.Played();
+			game.Seed = "1";
+			game.Start();
+			game.Do("wait 6", "tap StartBtn", "wait 2", "press 0 -1", "move 16 0");
+			string[] items = { "CoinObj(Clone)", "MiniObj(Clone)", "SpeedObj(Clone)" };
+			string screen = "", fetched = "";
+			for (int i = 0; i < 120 && items.Any(n => Game.Seen(screen, n) == null); i++) screen = game.Do("wait 1", "show");
+			foreach (string name in items)
+			{
+				var item = Game.Seen(screen, name);
+				fetched += game.Do(FormattableString.Invariant($"move {item.Value.x} {item.Value.y}"));
+				for (int i = 0; i < 60 && Game.Seen(screen, name) == item; i++) fetched += screen = game.Do("wait 0.1", "show");
+			}
+			var chara = Game.Seen(screen, "Chara").Value;
+			var from = Game.Seen(game.Do(FormattableString.Invariant($"move {chara.x + 30} {chara.y}"), "wait 0.2", "show"), "Chara").Value;
+			// 26 frames from one `show` to the next: its own, the sync's, and 24 of waiting.
+			var to = Game.Seen(game.Do("wait 0.4", "show"), "Chara").Value;
+			string later = game.Do("wait 6", "show");
+			game.Stop();
+
+			Assert.Equal(fetched.Split("[sound] GetCoin").Length - 1, Game.Number(later, "CoinDig"));
+			Assert.True(Game.Number(later, "CoinDig") > 0);
+			Assert.InRange((to.x - from.x) / (26 * UnityEngine.Engine.FrameTime), 2.1f, 2.4f);
+			Assert.Contains("[sound] ItemOn", fetched);
+			Assert.Contains("[sound] ItemOff", later);
+			Assert.DoesNotContain("[sound] Enemy", later);
 		}
 
 		[Fact]
