@@ -49,7 +49,8 @@ namespace Host
 					Engine.Back();
 					break;
 				case "wait":
-					int frames = float.TryParse(arguments, out float seconds) ? (int)Math.Round(seconds / Engine.FrameTime) : 1;
+					if (!float.TryParse(arguments, out float seconds)) Console.WriteLine("error: wait takes SECONDS");
+					int frames = (int)Math.Round(seconds / Engine.FrameTime);
 					for (int i = 1; i < frames && !Engine.quit; i++) Engine.Frame();
 					break;
 				case "answer":

@@ -133,9 +133,11 @@ namespace Tests
 		[Fact]
 		public void Job07_FreeCoin_FirstPaysAHundredAndSchedulesAReminder()
 		{
-			var game = Game.Played(("recCoinCnt", 3));
+			var game = Game.Played(("recCoinCnt", 150));
 			game.Start();
-			int before = Game.Number(game.Do(ToResult.Append("show").ToArray()), "CoinDig");
+			string result = game.Do(ToResult.Append("show").ToArray());
+			int before = Game.Number(result, "CoinDig");
+			Assert.DoesNotContain("  Button [gacha]", result);
 			string coin = game.Do("tap CoinBtn0", "wait 1", "tap BigCoin", "wait 3", "show");
 			string after = game.Do("tap MenuBtn0", "wait 1", "show");
 			game.Stop();

@@ -19,12 +19,8 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CoinOffer_FreeCoinBeforeGacha_ThenVideoOnlyAfterItsCountOfResults()
+		public void VideoOffer_ComesBackOnlyAfterItsCountOfResults()
 		{
-			string free = Results(Game.Played(("recCoinCnt", 150)), 1)[0];
-			Assert.Contains("  Button [freeCoin]", free);
-			Assert.DoesNotContain("  Button [gacha]", free);
-
 			var game = Game.Played(("recLastPresent", Game.Now), ("setVideoWait", 9));
 			string[] results = Results(game, 3);
 			Assert.Equal(new[] { false, false, true }, results.Select(r => r.Contains("  Button [videoCoin]")));
