@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-		public override string ToString() => name;
 
 		internal Object Clone()
 		{
@@ -43,7 +42,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag => gameObject.tag;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
