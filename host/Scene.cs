@@ -260,7 +260,7 @@ namespace Host
 			mng.TextsEN = Enumerable.Range(0, 8).Select(i => Image("TextEN" + i, mng.Texts, 0, 2, -10.2f, "textEN" + i, 3, 0.6f).gameObject).ToArray();
 			mng.TextsJP = Enumerable.Range(0, 7).Select(i => Image("TextJP" + i, mng.Texts, 0, 2, -10.2f, "textJP" + i, 3, 0.6f).gameObject).ToArray();
 			foreach (GameObject t in mng.TextsEN.Concat(mng.TextsJP)) t.SetActive(false);
-			mng.BackBtn = new[] { true, false }.Select((on, i) => Button<GachaMenu>("BackBtn" + i, root, -2.6f, 5, -10.5f, "close", true, m => m.ParentScene = root, false).gameObject).ToArray();
+			mng.BackBtn = Enumerable.Range(0, 2).Select(i => Button<GachaMenu>("BackBtn" + i, root, -2.6f, 5, -10.5f, "close", true, m => m.ParentScene = root, false).gameObject).ToArray();
 			mng.BackBtn[1].SetActive(false);
 			mng.Settle = Obj("Settle", root, 0, 0, -10.2f, false);
 			mng.ChrObj = Image("GachaChara", mng.Settle, 0, 1.5f, -10.3f, null).gameObject;

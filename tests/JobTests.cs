@@ -159,7 +159,7 @@ namespace Tests
 			string video = game.Do("tap CoinBtn1", "wait 3", "show");
 			game.Stop();
 
-			Assert.Contains(" video shown ", video.Replace("video shown in", " video shown ").Replace("rewarded video shown at", " video shown "));
+			Assert.True(video.Contains("[unity ads] video shown") || video.Contains("[chartboost] rewarded video shown"), video);
 			Assert.Equal(20, Game.Number(video, "GetDig"));
 			Assert.Equal((before + 20, 1), (game.Pref("recCoinCnt"), game.Pref("setVideoWait")));
 		}

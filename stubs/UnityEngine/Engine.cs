@@ -305,7 +305,7 @@ namespace UnityEngine
 		static void Send(GameObject g, string methodName, object value = null)
 		{
 			if (!g.activeInHierarchy) return;
-			foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>()) Call(mb, methodName, value ?? NoValue);
+			foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>()) Call(mb, methodName, value);
 		}
 
 		static void Call(MonoBehaviour mb, string methodName, object value = null)
