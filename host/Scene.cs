@@ -1,4 +1,4 @@
-// The main scene and the prefabs of ../shared/scene.md, built in code as the editor would have saved
+// The game's main scene and prefabs, built in code as the editor would have saved
 // them: the game's own scripts on plain objects, their public fields wired, blank placeholder sprites.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// One test a job of ../shared/jobs.md, through the game's own scripts as the host joins them.
+// One test a job of the game, through the game's own scripts as the host joins them.
 using System;
 using System.IO;
 using System.Linq;
