@@ -199,8 +199,8 @@ public class GmMng : MonoBehaviour
 										item.transform.position = new Vector3(x, y, -0.1f);
 										item.GetComponent<CoinMng>().gmMng = GetComponent<GmMng>();
 										item.transform.parent = gameObject.transform;
+										break;
 								}
-								break;
 						}
 						if (overFlag)
 								break;
@@ -243,8 +243,8 @@ public class GmMng : MonoBehaviour
 										item.transform.position = new Vector3(x, y, -0.1f);
 										item.GetComponent<CoinMng>().gmMng = GetComponent<GmMng>();
 										item.transform.parent = gameObject.transform;
+										break;
 								}
-								break;
 						}
 						if (overFlag)
 								break;

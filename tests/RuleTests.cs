@@ -109,6 +109,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Items_StillComeAfterALongPause()
+		{
+			// The item draws go on while paused, and a draw won then places nothing.
+			var game = Game.Played();
+			game.Start();
+			game.Do("wait 6", "tap StartBtn", "wait 2", "tap StopBtn", "wait 60", "tap PauseObj", "press 0 -1", "move 16 0");
+			game.Until("  SpeedObj(Clone)", 60, "wait 1", "show");
+			game.Until("  MiniObj(Clone)", 60, "wait 1", "show");
+			game.Stop();
+		}
+
+		[Fact]
 		public void PressEndedOverAnotherButton_ResetsBothAndActsOnNeither()
 		{
 			var game = Game.Played(("recLastPresent", Game.Now), ("recCoinCnt", 100));
