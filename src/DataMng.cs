@@ -158,7 +158,7 @@ public class DataMng : MonoBehaviour {
                 {
                     var jsonData = MiniJSON.Json.Deserialize(www.text) as Dictionary<string, object>;
 
-                        if (((string)jsonData["country_code"]) != null)
+                        if (jsonData != null && jsonData.ContainsKey("country_code") && (jsonData["country_code"] as string) != null)
                         {
                             Area = ((string)jsonData["country_code"]);
 
@@ -214,16 +214,28 @@ public class DataMng : MonoBehaviour {
             else {
                 if (www.isDone)
                 {
-                    var jsonData = MiniJSON.Json.Deserialize(www.text) as Dictionary<string, object>;
-                    CmnMng.AdMob = bool.Parse((string)jsonData["AndAdMobFlag"]);
-                    CmnMng.UnityAdsRatio = int.Parse((string)jsonData["AndUnityAds"]);
-                    CmnMng.ChartboostRatio = int.Parse((string)jsonData["AndChartboost"]);
+                    try
+                    {
+                        var jsonData = MiniJSON.Json.Deserialize(www.text) as Dictionary<string, object>;
+                        CmnMng.AdMob = bool.Parse((string)jsonData["AndAdMobFlag"]);
+                        CmnMng.UnityAdsRatio = int.Parse((string)jsonData["AndUnityAds"]);
+                        CmnMng.ChartboostRatio = int.Parse((string)jsonData["AndChartboost"]);
 
-                    DataMng.freeCoinWait = int.Parse((string)jsonData["FreeCoinWait"]);
+                        DataMng.freeCoinWait = int.Parse((string)jsonData["FreeCoinWait"]);
 
-                    CmnMng.VideoWaitCnt = int.Parse((string)jsonData["VideoWaitCnt"]);
-                    CmnMng.InstWaitCnt = int.Parse((string)jsonData["InstWaitCnt"]);
-                    EveryplayURL = (string)jsonData["EveryplayURL"];
+                        CmnMng.VideoWaitCnt = int.Parse((string)jsonData["VideoWaitCnt"]);
+                        CmnMng.InstWaitCnt = int.Parse((string)jsonData["InstWaitCnt"]);
+                        EveryplayURL = (string)jsonData["EveryplayURL"];
+                    }
+                    catch (System.Exception)
+                    {
+                        CmnMng.UnityAdsRatio = 50;
+                        CmnMng.ChartboostRatio = 50;
+                        CmnMng.VideoWaitCnt = 10;
+                        CmnMng.InstWaitCnt = 2;
+                        DataMng.freeCoinWait = 180;
+                        EveryplayURL = "https://everyplay.com/emoticon-tag-/videos";
+                    }
                 }
                 else
                 {

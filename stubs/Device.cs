@@ -43,12 +43,20 @@ public static class EasyAlert
 
 namespace MiniJSON
 {
-	// Hands on to System.Text.Json: objects become Dictionary<string, object>, arrays List<object>.
+	// Hands on to System.Text.Json: objects become Dictionary<string, object>, arrays List<object>;
+	// text that is not JSON gives null.
 	public static class Json
 	{
 		public static object Deserialize(string json)
 		{
-			using (JsonDocument document = JsonDocument.Parse(json)) return Convert(document.RootElement);
+			try
+			{
+				using (JsonDocument document = JsonDocument.Parse(json)) return Convert(document.RootElement);
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
 		}
 
 		static object Convert(JsonElement e)

@@ -20,12 +20,12 @@ namespace Tests
 
 		public static Game Fresh() => new Game();
 
-		// A copy of the game server's stand-in that answers with other values.
-		public static string ServerAnswering(string country, string freeCoinWait)
+		// A copy of the game server's stand-in that answers with other values: the location check's whole body.
+		public static string ServerAnswering(string ipcheck, string freeCoinWait)
 		{
 			string folder = Directory.CreateTempSubdirectory("server").FullName, source = new Uri(Server).LocalPath;
 			Directory.CreateDirectory(Path.Combine(folder, "appli/EmoTag"));
-			File.WriteAllText(Path.Combine(folder, "appli/ipcheck.php"), "{\"country_code\": \"" + country + "\"}");
+			File.WriteAllText(Path.Combine(folder, "appli/ipcheck.php"), ipcheck);
 			File.WriteAllText(Path.Combine(folder, "appli/EmoTag/Property.php"),
 				File.ReadAllText(Path.Combine(source, "appli/EmoTag/Property.php")).Replace("\"FreeCoinWait\": \"180\"", "\"FreeCoinWait\": \"" + freeCoinWait + "\""));
 			return "file://" + folder;

@@ -34,7 +34,7 @@ namespace Tests
 			Assert.Equal(new[] { true, false, false, true }, japan.Select(r => r.Contains("[adg] interstitial shown")));
 
 			var game = Game.Played();
-			game.ServerBase = Game.ServerAnswering("US", "180");
+			game.ServerBase = Game.ServerAnswering("{\"country_code\": \"US\"}", "180");
 			string[] elsewhere = Results(game, 3);
 			Assert.Equal(new[] { "Image", "Image", "Video" }, elsewhere.Select(r => r.Split("[chartboost] interstitial shown at ")[1].Substring(0, 5)));
 		}
@@ -53,7 +53,7 @@ namespace Tests
 		public void FreeCoin_AfterTheFirstPaysAnyOfFourAmounts()
 		{
 			var game = Game.Played();
-			game.ServerBase = Game.ServerAnswering("JP", "0");
+			game.ServerBase = Game.ServerAnswering("{\"country_code\": \"JP\"}", "0");
 			int[] paid = Results(game, 4, "tap CoinBtn0", "wait 1", "tap BigCoin", "wait 3", "show", "tap MenuBtn0", "wait 1")
 				.Select(r => Game.Number(r, "GetDig")).ToArray();
 			Assert.Equal(100, paid[0]);
@@ -62,7 +62,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Offline_StartFallsBackToTheDefaults()
+		public void Offline_OrUnreadable_StartFallsBackToTheDefaults()
 		{
 			var game = Game.Played();
 			game.ServerBase = null;
@@ -73,6 +73,14 @@ namespace Tests
 			bool japan = System.TimeZoneInfo.Local.BaseUtcOffset.TotalHours == 9;
 			Assert.Equal(japan ? -3.88f : -4.68f, Game.Seen(output, "Button")?.y);
 			Assert.Equal(japan, output.Contains("[adg] banner shown"));
+
+			game = Game.Played();
+			game.ServerBase = Game.ServerAnswering("not json", "soon");
+			string unreadable = game.Run("wait 6", "show");
+			Assert.DoesNotContain("[exception]", unreadable);
+			Assert.Contains("LanguageSetting: ", unreadable);
+			Assert.Contains("UnityAdsRatio: 50%  ChartboostRatio: 50%  VideoWait: 10", unreadable);
+			Assert.Equal(japan, unreadable.Contains("[adg] banner shown"));
 		}
 
 		[Fact]
