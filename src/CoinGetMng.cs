@@ -143,10 +143,11 @@ public class CoinGetMng : MonoBehaviour
 	void Update(){
 		if(Application.platform == RuntimePlatform.Android){
 			if(Input.GetKeyDown(KeyCode.Escape)){
+				// A tapped coin hides BackBtn; until its coins are paid, back does nothing.
 				if(GetFlag){
 					StartCoroutine("CloseCtr",true);
 				}
-				else{
+				else if(BackBtn.activeSelf){
 					StartCoroutine("CloseCtr",false);
 				}
 			}

@@ -307,6 +307,9 @@ namespace Tests
 			Assert.Null(Game.Seen(game.Do("tap MenuBtn2", "wait 1.5", "back", "wait 2", "show"), "ClctScene(Clone)"));
 			game.Do("tap StartBtn", "wait 14");
 			Assert.Null(Game.Seen(game.Do("tap CoinBtn0", "wait 1", "back", "wait 1", "show"), "CoinScene(Clone)"));
+			// Back while the tapped coin shrinks waits for its coins; once they are paid it closes.
+			Assert.Equal(200, Game.Number(game.Do("tap CoinBtn0", "wait 1", "tap BigCoin", "back", "wait 3", "show"), "CoinDig"));
+			Assert.Null(Game.Seen(game.Do("back", "wait 1", "show"), "CoinScene(Clone)"));
 			Assert.NotNull(Game.Seen(game.Do("back", "wait 5", "show"), "StartBtn"));
 			game.Stop();
 
