@@ -121,6 +121,7 @@ public class ClctDB : MonoBehaviour
 
         for (int i = 0; i < 7; i++)
         {
+            dataCnt[i] = "";
             for(int j = 0; j < Img.Length; j++)
             {
                 if(data[j, 4] == i.ToString())

@@ -78,11 +78,11 @@ public class CoinGetMenu : MonoBehaviour
 						if (name != "BackBtn")
 						{
 								MouseUpCtr();
-								// Resets a different button found under the finger, which is
-								// expected to carry StartMenu.
+								// Resets a different button found under the finger, which
+								// carries CoinGetMenu.
 								if (CmnMng.collider2d != null && name != CmnMng.collider2d.name && CmnMng.collider2d.name != ParentScene.name && CmnMng.collider2d.name != "BackBtn")
 								{
-										CmnMng.collider2d.gameObject.GetComponent<StartMenu>().MouseUpCtr();
+										CmnMng.collider2d.gameObject.GetComponent<CoinGetMenu>().MouseUpCtr();
 								}
 						}
 				}

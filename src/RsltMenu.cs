@@ -194,7 +194,8 @@ public class RsltMenu : MonoBehaviour {
 				CmnMng.processFlag = false;
 			}
 			if(name == "CoinBtn1"){
-				// processFlag is not cleared on this branch.
+				// processFlag is cleared once the video's coins are shown, or when a Unity Ads video
+				// is skipped or fails.
 				RewardCtr();
 			}
 			if(name == "CoinBtn2"){
@@ -286,6 +287,8 @@ public class RsltMenu : MonoBehaviour {
 			// Only a fully watched video pays out; a skipped or failed one gives nothing.
 			if(result.ToString() == "Finished"){
 				GetReward();
+			}else{
+				CmnMng.processFlag = false;
 			}
 		}};
 		Advertisement.Show("rewardedVideoZone", options);

@@ -32,7 +32,7 @@ public class StartMenu : MonoBehaviour {
 	void OnMouseDown () {
 		if(CmnMng.clickFlag == false && CmnMng.processFlag == false){
 			CmnMng.clickFlag = true;
-			if (name != "StartBtn") {
+			if (name != "StartBtn" && name != "BackBtn") {
 				MouseDownCtr();
 			}
 			if (name == "StartBtn") {
@@ -43,7 +43,7 @@ public class StartMenu : MonoBehaviour {
 	
 	void OnMouseExit () {
 		if(CmnMng.clickFlag && !CmnMng.processFlag) {
-			if (name != "StartBtn") {
+			if (name != "StartBtn" && name != "BackBtn") {
 				MouseUpCtr();
 			}
 			if (name == "StartBtn") {
@@ -54,7 +54,7 @@ public class StartMenu : MonoBehaviour {
 	
 	void OnMouseEnter () {
 		if(CmnMng.clickFlag && !CmnMng.processFlag) {
-			if (name != "StartBtn") {
+			if (name != "StartBtn" && name != "BackBtn") {
 				MouseDownCtr();
 			}
 			if (name == "StartBtn") {
