@@ -68,7 +68,7 @@ public class ClctListMove : MonoBehaviour {
 		}
 
 		// 2本指以上のときも終了
-		if(Input.touchCount >= 2){
+		if(Input.touchCount >= 2 && isClicked){
 			MouseUp();
 		}
 		

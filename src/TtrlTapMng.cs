@@ -22,9 +22,8 @@ public class TtrlTapMng : MonoBehaviour
 						TtrlMng.moveFlag = false;
 						Hand.SetActive(true);
 						Keep.enabled = false;
-						// Bounce gets true here too, so the hop resumes on release; the character
-						// itself stops moving.
-						Chara.SendMessage("Bounce", true);
+						// The hop pauses on release, as the character stops moving.
+						Chara.SendMessage("Bounce", false);
 				}
 		}
 }
