@@ -15,8 +15,8 @@ public class CameraSetting : MonoBehaviour {
 	    else targetWidth = 640;
 		// Visible height in pixels when the view is targetWidth wide: 640 on a 1080x1920 screen
 		// gives 1138, so orthographicSize 5.69.
-		int nessWidth = Mathf.RoundToInt((float)targetWidth / (float)Screen.width * Screen.height);
-		camera.orthographicSize = nessWidth / pixelsToUnits / 2;
+		int viewHeight = Mathf.RoundToInt((float)targetWidth / (float)Screen.width * Screen.height);
+		camera.orthographicSize = viewHeight / pixelsToUnits / 2;
 		uiMng.Init();
 		init = true;
 	}
@@ -26,8 +26,8 @@ public class CameraSetting : MonoBehaviour {
 		// Skipped until Awake has run uiMng.Init.
 		if(init)
 		{
-    		int nessWidth = Mathf.RoundToInt((float)targetWidth / (float)Screen.width * Screen.height);
-    		camera.orthographicSize = nessWidth / pixelsToUnits / 2;
+    		int viewHeight = Mathf.RoundToInt((float)targetWidth / (float)Screen.width * Screen.height);
+    		camera.orthographicSize = viewHeight / pixelsToUnits / 2;
 		}
 	}
 }

@@ -33,8 +33,8 @@ public class CharaMng : MonoBehaviour {
 		if(GmMng.startFlag == true && StageMng.tapFlag == true)
 		{
 			Dash.enabled = true;
-			Vector3 CharaPos = StageMng.tapPoint - transform.position;
-			if(CharaPos.x < 0){
+			Vector3 dir = StageMng.tapPoint - transform.position;
+			if(dir.x < 0){
 				scale.x = -sx;
 			}else{
 				scale.x = sx;
@@ -45,7 +45,7 @@ public class CharaMng : MonoBehaviour {
 
 			// Tilt is multiplied by the facing sign, so it mirrors: -10 degrees heading down, 5
 			// up, when facing right.
-			if(CharaPos.y < 0){
+			if(dir.y < 0){
 				rotate.z = -10*scale.x;
 			}else{
 				rotate.z = 5*scale.x;
@@ -54,7 +54,7 @@ public class CharaMng : MonoBehaviour {
 
 			// Stops within 0.1 units so the character does not jitter around the tap point.
 			if(Vector3.Distance(StageMng.tapPoint,transform.position) > 0.1f){
-				rigidbody2D.velocity = CharaPos.normalized * GmMng.ChrSpeed;
+				rigidbody2D.velocity = dir.normalized * GmMng.ChrSpeed;
 			}else{
 				rigidbody2D.velocity = Vector3.zero;
 			}

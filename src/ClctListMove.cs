@@ -169,26 +169,26 @@ public class ClctListMove : MonoBehaviour {
 
 	private void Justify(){
 		// 四捨五入
-		int a = Mathf.RoundToInt(gameObject.transform.position.y / 0.8f);
+		int rounded = Mathf.RoundToInt(gameObject.transform.position.y / 0.8f);
 		// 切り捨て
-		int b = Mathf.FloorToInt(gameObject.transform.position.y / 0.8f);
+		int floored = Mathf.FloorToInt(gameObject.transform.position.y / 0.8f);
 		
 		// 四捨五入のほうが大きい場合-0.4をY軸にする
-		float c;
-		if(a > b){
-			c = 0.8f * a - 0.4f;
+		float targetY;
+		if(rounded > floored){
+			targetY = 0.8f * rounded - 0.4f;
 		}else{
-			c = 0.8f * a + 0.4f;
+			targetY = 0.8f * rounded + 0.4f;
 		}
 		
-		// The floor index b is passed on as the selected row.
-		iTween.MoveTo(gameObject,iTween.Hash("y", c, "speed", 4, "oncomplete", "ClctCtr", "oncompletetarget", gameObject, "oncompleteparams", b, "easeType", "linear"));
+		// The floor index is passed on as the selected row.
+		iTween.MoveTo(gameObject,iTween.Hash("y", targetY, "speed", 4, "oncomplete", "ClctCtr", "oncompletetarget", gameObject, "oncompleteparams", floored, "easeType", "linear"));
 	}
 	
 	// キャラクターコレクション
-	private void ClctCtr(int f){
+	private void ClctCtr(int row){
 		// objectの卵タイプのno=floatデータが、1から始まってるので-1している
-		no = f - 1;
+		no = row - 1;
 
 		// Charaの非表示
 		GameObject.Find("Chara" + no).renderer.enabled = false;

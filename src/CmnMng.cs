@@ -181,21 +181,21 @@ public class CmnMng : MonoBehaviour {
 
     private void Adgen()
     {
-        float aspect = 0;
+        float width = 0;
         float height = 0;
         if ( SystemInfo.deviceModel.Contains("iPad"))
         {
-            aspect = Screen.width/2;
+            width = Screen.width/2;
             height = Screen.height/2;
         }
         else if (Screen.width >= 1080)
         {
-            aspect = 414;
+            width = 414;
             height = 736;
         }
         else if (Screen.width > 320)
         {
-            aspect = Screen.width / 2;
+            width = Screen.width / 2;
             height = Screen.height / 2;
         }
 
@@ -203,7 +203,7 @@ public class CmnMng : MonoBehaviour {
         InstShow = false;
         InstCnt = 0;
 
-        float magnification = aspect / 320; // 倍率
+        float magnification = width / 320; // 倍率
 
         //バナー広告
         //AndroidのロケーションID
@@ -222,7 +222,7 @@ public class CmnMng : MonoBehaviour {
         {
             ADGUnitySDK_BN.AdType = "FREE";
             ADGUnitySDK_BN.Scale = magnification;
-            ADGUnitySDK_BN.Width = (int)aspect;
+            ADGUnitySDK_BN.Width = (int)width;
             ADGUnitySDK_BN.Height = (int)(50 * magnification);
         }
 

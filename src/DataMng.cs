@@ -33,8 +33,8 @@ public class DataMng : MonoBehaviour {
 
         if (!PlayerPrefs.HasKey("recLastPresent"))//最終プレゼント受取日
         {
-            System.DateTime todaydateTime = System.DateTime.Today.AddDays(-1.0);
-            PlayerPrefs.SetString("recLastPresent", todaydateTime.ToString());
+            System.DateTime yesterday = System.DateTime.Today.AddDays(-1.0);
+            PlayerPrefs.SetString("recLastPresent", yesterday.ToString());
         }
 
         if (!PlayerPrefs.HasKey("setNowChr"))//現在の顔
@@ -133,8 +133,8 @@ public class DataMng : MonoBehaviour {
         {
             yield return new WaitForSeconds(0.5f);
 
-            int serverTime = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
-            if (serverTime == 9 || serverTime == -24 +9)
+            int utcOffset = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
+            if (utcOffset == 9 || utcOffset == -24 +9)
             {
                 Area = "JP";
             }
@@ -147,8 +147,8 @@ public class DataMng : MonoBehaviour {
             {
                 yield return new WaitForSeconds(0.5f);
 
-                int serverTime = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
-                if (serverTime == 9 || serverTime == -24 + 9)
+                int utcOffset = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
+                if (utcOffset == 9 || utcOffset == -24 + 9)
                 {
                     Area = "JP";
                 }
@@ -166,8 +166,8 @@ public class DataMng : MonoBehaviour {
                         }
                     else
                     {
-                        int serverTime = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
-                        if (serverTime == 9 || serverTime == -24 + 9)
+                        int utcOffset = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
+                        if (utcOffset == 9 || utcOffset == -24 + 9)
                         {
                             Area = "JP";
                         }
@@ -175,8 +175,8 @@ public class DataMng : MonoBehaviour {
                     }
                 }
                 else {
-                    int serverTime = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
-                    if (serverTime == 9 || serverTime == -24 + 9)
+                    int utcOffset = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
+                    if (utcOffset == 9 || utcOffset == -24 + 9)
                     {
                         Area = "JP";
                     }

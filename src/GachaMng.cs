@@ -220,9 +220,9 @@ public class GachaMng : MonoBehaviour
 			int time = UnityEngine.Random.Range(1,5);
 			int w = (int)(UIMng.scrnWidth*100);
 			int x = UnityEngine.Random.Range(-w,w);
-			GameObject coin = (GameObject)Instantiate(FallTape);
-			coin.transform.position = new Vector3(x/100f,coin.transform.position.y,coin.transform.position.z);
-			coin.transform.parent = this.transform;
+			GameObject tape = (GameObject)Instantiate(FallTape);
+			tape.transform.position = new Vector3(x/100f,tape.transform.position.y,tape.transform.position.z);
+			tape.transform.parent = this.transform;
 			yield return new WaitForSeconds(time/10f);
 		}
 	}

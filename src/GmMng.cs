@@ -31,7 +31,7 @@ public class GmMng : MonoBehaviour
 		float StageWidth;
 		float StageHeight;
 		bool SpeedDispFlag;
-		bool MiniDisplag;
+		bool MiniDispFlag;
 		//参照用
 		public static float ChrSpeedDefault;
 		public static float ChrSpeed;

@@ -133,9 +133,9 @@ public class RsltMng : MonoBehaviour {
 			System.TimeSpan span = System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("recLastPresent"));
 			// The number of whole wait periods since the last free gift; for example, with a
 			// 60-minute wait, 130 minutes gives 2.
-			int span2= (int)(span.TotalMinutes / DataMng.freeCoinWait);
+			int periods = (int)(span.TotalMinutes / DataMng.freeCoinWait);
 
-			if(span2 > 0){
+			if(periods > 0){
 				display = true;
 			}
 
