@@ -130,8 +130,7 @@ public class ClctDB : MonoBehaviour
                 }
             }
             
-            string delete = dataCnt[i].TrimEnd();
-            dataCnt[i] = delete;
+            dataCnt[i] = dataCnt[i].TrimEnd();
         }
 
         dataCnt0 = dataCnt[0].Split(' ');

@@ -157,7 +157,7 @@ public class ClctMng : MonoBehaviour {
 	}
 	
 	void Update() {
-		if (((Application.platform == RuntimePlatform.Android)) && Input.GetKeyDown (KeyCode.Escape) && returnFlag == false) {
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown (KeyCode.Escape) && returnFlag == false) {
 			// returnFlag makes the back key act only once while the closing coroutine runs.
 			returnFlag = true;
 			StartCoroutine("CharaSet", false);

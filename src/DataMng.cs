@@ -160,7 +160,7 @@ public class DataMng : MonoBehaviour {
 
                         if (jsonData != null && jsonData.ContainsKey("country_code") && (jsonData["country_code"] as string) != null)
                         {
-                            Area = ((string)jsonData["country_code"]);
+                            Area = (string)jsonData["country_code"];
 
                             Debug.Log("country_code: " + Area);
                         }

@@ -31,8 +31,7 @@ public class EnemyMng : MonoBehaviour {
 		gameObject.transform.localScale = Scale;
 		// Chase time = round(90/Speed)/10 seconds, so Speed 3 chases for 3.0 s; faster enemies
 		// give up sooner.
-		int WaitCtr = Mathf.RoundToInt(90/Speed);
-		waitTime = WaitCtr/10f;
+		waitTime = Mathf.RoundToInt(90/Speed)/10f;
 		chaseFlag = true;
 	}
 

@@ -14,7 +14,7 @@ public class GachaMenu : MonoBehaviour
 		posi = Button.transform.position;
 		// Position and colour are cached when menus stop moving; the pressed offset and the
 		// release restore rely on this snapshot.
-		color = (Color32)Button.GetComponent<SpriteRenderer>().color;
+		color = Button.GetComponent<SpriteRenderer>().color;
 		collider2D.enabled = true;
 	}
 	
@@ -58,8 +58,7 @@ public class GachaMenu : MonoBehaviour
 	}
 
 	void OnMouseUp(){
-		CmnMng.tapPoint =
-		Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		CmnMng.tapPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		// The collider under the finger at release decides the action, so dragging off a button
 		// and letting go elsewhere does not trigger it.
 		CmnMng.collider2d = Physics2D.OverlapPoint(CmnMng.tapPoint);

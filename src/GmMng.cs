@@ -81,8 +81,7 @@ public class GmMng : MonoBehaviour
 		{
 				// The first enemy is spawned before startFlag turns on, so the game never runs
 				// with an empty stage.
-				IEnumerator init = EnemyInit();
-				yield return StartCoroutine(init);
+				yield return StartCoroutine(EnemyInit());
 				startFlag = true;
 				StartCoroutine("CoinCtr");
 				StartCoroutine("SpeedItemCtr");

@@ -21,7 +21,7 @@ public class HotoMng : MonoBehaviour {
 	}
 	
 	void Update() {
-		if (((Application.platform == RuntimePlatform.Android)) && Input.GetKeyDown (KeyCode.Escape)) {
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown (KeyCode.Escape)) {
 			Destroy(this.gameObject);
 		}
 	}

@@ -96,7 +96,7 @@ public class SettingMng : MonoBehaviour {
 	}
 	
 	void Update() {
-		if (((Application.platform == RuntimePlatform.Android)) && Input.GetKeyDown (KeyCode.Escape) && !howtoFlag) {
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown (KeyCode.Escape) && !howtoFlag) {
 			CmnMng.processFlag = false;
 			Destroy(this.gameObject);
 		}

@@ -112,7 +112,7 @@ public class StartMng : MonoBehaviour {
 	
 	void Update () {
 		// modalFlag keeps the back key from quitting while an overlay is open or just closed.
-		if (((Application.platform == RuntimePlatform.Android)) && Input.GetKeyDown (KeyCode.Escape) && !modalFlag) {
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown (KeyCode.Escape) && !modalFlag) {
 			Application.Quit ();
 		}
 	}
