@@ -11,7 +11,7 @@ public class CameraSetting : MonoBehaviour {
 	void Awake()
 	{
 		init = false;
-        if (SystemInfo.deviceModel.Contains("iPad")) targetWidth = 768;
+        if (SystemInfo.deviceModel.Contains("iPad")) targetWidth = targetWidthPad;
 	    else targetWidth = 640;
 		// Visible height in pixels when the view is targetWidth wide: 640 on a 1080x1920 screen
 		// gives 1138, so orthographicSize 5.69.

@@ -12,8 +12,8 @@ public class UIMng : MonoBehaviour {
     public void Init()
     {
         float ratio = Mathf.Min(Screen.width, Screen.height) / (CameraSetting.targetWidth / 2.0f);
-        scrnWidth = Screen.width / ratio / 100;
-        scrnHeight = Screen.height / ratio / 100;
+        scrnWidth = Screen.width / ratio / CameraSetting.pixelsToUnits;
+        scrnHeight = Screen.height / ratio / CameraSetting.pixelsToUnits;
     }
     public void UiCtr()
     {
