@@ -6,11 +6,11 @@ public class DataMng : MonoBehaviour {
 
     /*==========================
     * 汎用データ
-    *========================* /
+    *========================*/
 
-    /================================
+    /*================================
     * PrivateData
-    *///====================================
+    *===============================*/
     public static string AppVer = "1.0.0";
     static public string Area;
     static public bool initFlag, ttrlFlag;
