@@ -13,7 +13,7 @@ namespace Tests
 		static readonly string[] ToResult = { "wait 6", "tap StartBtn", "wait 14" };
 
 		[Fact]
-		public void Job01_Start_ShowsTheLogoThenTheTutorialOverTheTitle()
+		public void Start_ShowsTheLogoThenTheTutorialOverTheTitle()
 		{
 			var game = Game.Fresh();
 			game.Start();
@@ -33,7 +33,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job02_Tutorial_WalksRightThenUpWhileHeldAndIsNotShownAgain()
+		public void Tutorial_WalksRightThenUpWhileHeldAndIsNotShownAgain()
 		{
 			var game = Game.Fresh();
 			game.Start();
@@ -54,7 +54,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job03_Title_ShowsBestCoinsAndCharacter_AndTheBackKeyQuits()
+		public void Title_ShowsBestCoinsAndCharacter_AndTheBackKeyQuits()
 		{
 			var game = Game.Played(("recBestScr", 123), ("recCoinCnt", 45), ("setNowChr", 5));
 			string screenshot = Path.Combine(game.Data, "cache", "screenshotS.png");
@@ -71,7 +71,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job04_Play_StopsWhilePausedAndScoresEachEnemyThatFlees()
+		public void Play_StopsWhilePausedAndScoresEachEnemyThatFlees()
 		{
 			var game = Game.Played();
 			game.Start();
@@ -95,7 +95,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job05_GameOver_SavesAndReportsTheBeatenBestAndShowsTheResult()
+		public void GameOver_SavesAndReportsTheBeatenBestAndShowsTheResult()
 		{
 			var game = Game.Played(("recBestScr", 1), ("recCoinCnt", 10));
 			game.Start();
@@ -115,7 +115,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job06_ResultMenu_SharesOpensVideosAndLeaderboardAndGoesBackToTheTitle()
+		public void ResultMenu_SharesOpensVideosAndLeaderboardAndGoesBackToTheTitle()
 		{
 			var game = Game.Played(("recBestScr", 5));
 			string output = game.Run(ToResult.Concat(new[] { "tap MenuBtn0", "wait 1", "tap StatsObj", "tap MenuBtn2", "tap MenuBtn1", "wait 1", "show", "wait 3", "show" }).ToArray());
@@ -131,7 +131,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job07_FreeCoin_FirstPaysAHundredAndSchedulesAReminder()
+		public void FreeCoin_FirstPaysAHundredAndSchedulesAReminder()
 		{
 			var game = Game.Played(("recCoinCnt", 150));
 			game.Start();
@@ -151,7 +151,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job08_VideoCoin_PaysTwentyAndStartsTheVideoWait()
+		public void VideoCoin_PaysTwentyAndStartsTheVideoWait()
 		{
 			var game = Game.Played(("recLastPresent", Game.Now), ("recCoinCnt", 0), ("setVideoWait", 0));
 			game.Start();
@@ -165,7 +165,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job09_Gacha_PaysAHundredUnlocksTheDrawAndDrawsAgainWhileCoinsLast()
+		public void Gacha_PaysAHundredUnlocksTheDrawAndDrawsAgainWhileCoinsLast()
 		{
 			var game = Game.Played(("recLastPresent", Game.Now), ("recCoinCnt", 200));
 			game.Start();
@@ -193,7 +193,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job10_Collection_ShowsUnlockedStatsAndLockedMarks_ChoosesAndShares()
+		public void Collection_ShowsUnlockedStatsAndLockedMarks_ChoosesAndShares()
 		{
 			var game = Game.Played(("setNowChr", 6), ("setClctChr6", 1), ("setClctChr9", 1));
 			game.Start();
@@ -218,7 +218,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job11_Settings_TogglesMusicSoundAndRecordingAndSavesThem()
+		public void Settings_TogglesMusicSoundAndRecordingAndSavesThem()
 		{
 			var game = Game.Played();
 			string output = game.Run("wait 6", "tap MenuBtn0", "wait 1", "tap SettingBtn0", "tap SettingBtn1", "tap SettingBtn2", "show");
@@ -234,7 +234,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job12_RemoveAds_Unpaid_ChangesNothing()
+		public void RemoveAds_Unpaid_ChangesNothing()
 		{
 			var game = Game.Played();
 			game.Language = "ja_JP.UTF-8";
@@ -247,7 +247,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job12_RemoveAds_Paid_SavesTheFlagLocksTheButtonAndEndsTheAds()
+		public void RemoveAds_Paid_SavesTheFlagLocksTheButtonAndEndsTheAds()
 		{
 			// The one run of the game inside the test process, so that this test's own call can make the
 			// store answer paid before the host's loop runs.
@@ -274,7 +274,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job13_HowToPlay_ShowsTheSystemLanguageAndTheBackKeyClosesIt()
+		public void HowToPlay_ShowsTheSystemLanguageAndTheBackKeyClosesIt()
 		{
 			var game = Game.Played();
 			game.Language = "ja_JP.UTF-8";
@@ -289,7 +289,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job14_ReviewMoreAppsAndMail_OpenTheirAddresses()
+		public void ReviewMoreAppsAndMail_OpenTheirAddresses()
 		{
 			string output = Game.Played().Run("wait 6", "tap MenuBtn0", "wait 1", "tap SettingBtn5", "tap SettingBtn6", "tap SettingBtn7");
 			Assert.Contains("[url] https://play.google.com/store/apps/details?id=com.example.emotag", output);
@@ -298,7 +298,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job15_BackKey_ClosesEachOverlayAndLeavesTheResult()
+		public void BackKey_ClosesEachOverlayAndLeavesTheResult()
 		{
 			var game = Game.Played(("recCoinCnt", 100));
 			game.Start();
@@ -322,7 +322,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job16_ReadTexture_TakesThePngsSize()
+		public void ReadTexture_TakesThePngsSize()
 		{
 			string path = Path.Combine(Directory.CreateTempSubdirectory("png").FullName, "image.png");
 			byte[] png = new byte[33];
