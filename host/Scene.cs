@@ -18,11 +18,11 @@ namespace Host
 		public static GameObject[] Build()
 		{
 			GameObject coin = CoinScene(), gacha = GachaScene(), clct = ClctScene(), tutorial = TutorialScene();
-			LoadMng load = LoadScene(tutorial);
-			GameObject result = ResultScene(load.gameObject, coin, gacha);
+			LoadMng reload = LoadScene(tutorial);
+			GameObject result = ResultScene(reload.gameObject, coin, gacha);
 			GameObject game = GameScene(result);
 			GameObject start = StartScene(game, SettingScene(HowtoScene()), clct);
-			load.StartScene = start;
+			reload.StartScene = start;
 
 			var camera = Obj("Main Camera", null, 0, 0, -10);
 			camera.AddComponent<Camera>();
